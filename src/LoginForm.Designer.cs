@@ -266,7 +266,7 @@ namespace AlleTo
             this.lb_subtitle.ForeColor = System.Drawing.Color.White;
             this.lb_subtitle.Location = new System.Drawing.Point(99, 63);
             this.lb_subtitle.Name = "lb_subtitle";
-            this.lb_subtitle.Size = new System.Drawing.Size(240, 12);
+            this.lb_subtitle.Size = new System.Drawing.Size(240, 14);
             this.lb_subtitle.TabIndex = 9;
             this.lb_subtitle.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
@@ -275,7 +275,7 @@ namespace AlleTo
             this.btn_update.Enabled = false;
             this.btn_update.FlatAppearance.BorderSize = 0;
             this.btn_update.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btn_update.ForeColor = System.Drawing.Color.Transparent;
+            this.btn_update.ForeColor = System.Drawing.Color.White;
             this.btn_update.Location = new System.Drawing.Point(310, 3);
             this.btn_update.Name = "btn_update";
             this.btn_update.Size = new System.Drawing.Size(75, 23);

@@ -17,7 +17,10 @@ namespace AlleTo
     {
         private delegate void Action();
 
-        private static string runPath = @"C:\Program Files\GalriNor\AlleTo\";
+        /// <summary>
+        /// 安装目录，可由环境变量ALLETO_RUNPATH指定（以目录分隔符结尾）
+        /// </summary>
+        internal static string runPath = Environment.GetEnvironmentVariable("ALLETO_RUNPATH") ?? @"C:\Program Files\GalriNor\AlleTo\";
         public bool ispass = true;
         public bool isShare=false;
         public bool isNew = false;
@@ -461,7 +464,7 @@ namespace AlleTo
         }
         private void DesktopShortcut()
         {
-            Shortcut shortcut = new Shortcut();
+            WindowsShortcut.Shortcut shortcut = new WindowsShortcut.Shortcut();
             shortcut.Path = runPath + soft+".exe";
             shortcut.WorkingDirectory = Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
             shortcut.Description = softName  + "远程桌面助手";

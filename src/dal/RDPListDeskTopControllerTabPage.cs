@@ -21,7 +21,7 @@ namespace AlleTo.dal
         /// Edits, deletes and favourite toggles go to this XML file, while the cards are read
         /// through GetRDPMsg. The two must stay in step or a refresh will not show the change.
         /// </summary>
-        private string xmlPath = @"C:\Program Files\GalriNor\AlleTo\AlleTo.xml";//xml存储路径
+        private string xmlPath = LoginForm.runPath + "AlleTo.xml";//xml存储路径
         XmlOperate xmlOp = new XmlOperate();
         /// <summary>
         /// Card area size, set by the owner before the control is created. CreatTabPage uses

@@ -1,0 +1,23 @@
+using System;
+using System.IO;
+
+namespace AlleTo.dal
+{
+    class ErrorMsg
+    {
+        /// <summary>
+        /// 记录错误日志到程序目录下的error.log，在catch中调用，自身不抛出异常
+        /// </summary>
+        public void RecordError(string msg)
+        {
+            try
+            {
+                File.AppendAllText(AppDomain.CurrentDomain.BaseDirectory + "error.log", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + msg + Environment.NewLine);
+            }
+            catch
+            {
+                // ignored
+            }
+        }
+    }
+}
