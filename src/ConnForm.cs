@@ -74,10 +74,22 @@ namespace AlleTo
             }
             catch (Exception x)
             {
-                tc_desk.TabPages.Remove(tp);
+                CloseTab(tp);
                 new ErrorMsg().RecordError("远程连接=>" + x.ToString());
                 MessageBox.Show("远程服务器登录失败:" + x.Message, "提示:", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
+        }
+
+        /// <summary>
+        /// 关闭会话标签页，先离开正在显示的页，焦点不会留在被移除的页上
+        /// </summary>
+        private void CloseTab(TabPage tp)
+        {
+            if (tc_desk.SelectedTab == tp)
+            {
+                tc_desk.SelectedIndex = 0;
+            }
+            tc_desk.TabPages.Remove(tp);
         }
 
         /// <summary>
@@ -94,7 +106,7 @@ namespace AlleTo
             rdp.AdvancedSettings9.RDPPort = rdpc.port;
             rdp.AdvancedSettings9.ClearTextPassword = rdpc.pass;
             rdp.AdvancedSettings9.RedirectDrives = rdpc.sharDisk;
-            rdp.OnDisconnected += (s, e) => tc_desk.TabPages.Remove(tp);
+            rdp.OnDisconnected += (s, e) => CloseTab(tp);
             rdp.Connect();
         }
 
@@ -146,7 +158,7 @@ namespace AlleTo
                 {
                     timer.Stop();
                     ssh.Dispose();
-                    tc_desk.TabPages.Remove(tp);
+                    CloseTab(tp);
                 }
             };
             timer.Start();

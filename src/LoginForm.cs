@@ -343,6 +343,7 @@ namespace AlleTo
 
             Thread t1 = new Thread(()=> { TestNetWin(); });
             t1.Start();
+            t1.Join();
             bool tr = new TestNet().TestServer(rdpc.ip, rdpc.port);
             this.Invoke(new Action(()=> { BtWindow.loadingClose(); }));
             t1.Abort();

@@ -105,7 +105,7 @@ namespace AlleTo
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "ManageForm";
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Load += new System.EventHandler(this.ManageForm_Load);
             this.ResumeLayout(false);
             this.PerformLayout();

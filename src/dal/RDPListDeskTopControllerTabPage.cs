@@ -267,10 +267,11 @@ namespace AlleTo.dal
                 LockController(true);
                 var tw = new Thread(() => TestNetWin());
                 tw.Start();
+                // The helper has shown the loading window before the test starts, so the close
+                // below cannot run ahead of the show and leave the window open.
+                tw.Join();
                 var isConn = new TestNet().TestServer(rdpc.ip, rdpc.port);
                 // The loading window is closed through Invoke before the helper thread is aborted.
-                // The helper may have already shown it, or it may still be waiting in its own
-                // Invoke.
                 this.Invoke((Action)(() => { BtWindow.loadingClose(); }));
                 tw.Abort();
                 LockController(false);
