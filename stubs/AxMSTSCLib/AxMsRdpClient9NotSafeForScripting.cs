@@ -2,6 +2,7 @@
 // Mono. It opens a TCP connection to Server:RDPPort, shows what it was asked for, and raises
 // OnDisconnected when the server closes the connection. It draws no remote desktop.
 using System;
+using System.IO;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
@@ -37,8 +38,12 @@ namespace AxMSTSCLib
                 {
                     while (client.GetStream().Read(new byte[256], 0, 256) > 0) { }
                 }
-                catch { }
-                BeginInvoke((MethodInvoker)(() => OnDisconnected?.Invoke(this, EventArgs.Empty)));
+                catch (IOException) { }
+                try
+                {
+                    BeginInvoke((MethodInvoker)(() => OnDisconnected?.Invoke(this, EventArgs.Empty)));
+                }
+                catch (InvalidOperationException) { }   // the control is already gone
             }) { IsBackground = true }.Start();
         }
     }
