@@ -62,10 +62,6 @@ namespace AlleTo
 
             ReadMsg();
             GetScree();
-            // The update check runs on its own thread so network delays don't hold up the window,
-            // and GetUpdate posts its button changes back through Invoke.
-            Thread tr = new Thread(() => { GetUpdate(); });
-            tr.Start();
         }
         /// <summary>
         /// 重写WndProc方法，用于移动无边框窗体
@@ -117,6 +113,11 @@ namespace AlleTo
         private void LoginForm_Load(object sender, EventArgs e)
         {
             cbb_sen.Enabled = !this.isNew;
+            // The update check runs on its own thread so network delays don't hold up the window,
+            // and GetUpdate posts its button changes back through Invoke, so it starts here, once
+            // the window handle exists.
+            Thread tr = new Thread(() => { GetUpdate(); });
+            tr.Start();
         }
         private void btn_conn_Click(object sender, EventArgs e)
         {
