@@ -67,7 +67,7 @@ namespace AlleTo.dal
         }
 
         /// <summary>
-        /// 保存最近连接，超过recentMax条时删除最早的一条
+        /// 保存最近连接（不存密码，没有地方读取它），超过recentMax条时删除最早的一条
         /// </summary>
         public void SaveRecent(RDPClient rdpc)
         {
@@ -76,7 +76,7 @@ namespace AlleTo.dal
             {
                 xmlOp.DelXmlElements(xmlPath, "Recent", rdpc.ip);
             }
-            SaveXml("Recent", rdpc, false, true);
+            SaveXml("Recent", rdpc, false, false);
         }
 
         private void SaveXml(string eleName, RDPClient rdpc, bool resave, bool ispass)
