@@ -45,13 +45,13 @@ namespace AlleTo
         }
 
         /// <summary>
-        /// 关闭加载框，在UI线程调用
+        /// 关闭加载框，在UI线程调用；模态窗口打开时Mono不关闭不在任务栏的窗口，所以用Dispose
         /// </summary>
         public static void loadingClose()
         {
             if (loading != null)
             {
-                loading.Close();
+                loading.Dispose();
                 loading = null;
             }
         }

@@ -110,6 +110,38 @@ namespace AlleTo.Tests
         }
 
         [Fact]
+        public void ThePlusCardConnectsInThisWindowLeavingNoLoadingWindowNorAnUnsavedPassword()
+        {
+            TestEnv.Reset();
+            var server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            Save(Server("10.0.0.1", 3389));
+            using (var ui = new Ui())
+            {
+                var cf = Open(ui);
+                // The "+" card shows its dialog modally, so its click is posted, not waited for.
+                ui.Run(() => cf.BeginInvoke((Action)(() => Click(ui, cf, "btn_new", "btn_new_Click"))));
+                LoginForm dialog = null;
+                TestEnv.WaitFor(() => (dialog = ui.Run(() => Application.OpenForms.OfType<LoginForm>().FirstOrDefault())) != null);
+                ui.Run(() =>
+                {
+                    TestEnv.Get<ComboBox>(dialog, "cbb_ip").Text = "127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port;
+                    TestEnv.Get<TextBox>(dialog, "txt_pass").Text = "pw";
+                    TestEnv.Get<CheckBox>(dialog, "cb_issave").Checked = false;
+                    TestEnv.Call(dialog, "cb_issave_Click", null, EventArgs.Empty);
+                    TestEnv.Call(dialog, "btn_conn_Click", null, EventArgs.Empty);
+                });
+                TestEnv.WaitFor(() => ui.Run(() => cf.IsConneted("127.0.0.1")));
+                // Under a window manager a loading window merely Close()d beside the modal dialog stays open.
+                Assert.Equal(new[] { "ConnForm" }, ui.Run(() => Application.OpenForms.Cast<Form>().Select(f => f.Name).ToArray()));
+                var stored = new XmlOperate().ReadXmlElements(TestEnv.Store, "Servers").Concat(new XmlOperate().ReadXmlElements(TestEnv.Store, "Recent"));
+                Assert.Equal(new[] { "", "" }, stored.Where(r => r.ip == "127.0.0.1").Select(r => r.pass));
+                ui.Run(() => TestEnv.CloseConnForm(cf));
+            }
+            server.Stop();
+        }
+
+        [Fact]
         public void AWindowsSessionTabOpensAndClosesWithTheServer()
         {
             TestEnv.Reset();
