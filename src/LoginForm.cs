@@ -108,6 +108,7 @@ namespace AlleTo
             // because DrawRectangle covers one pixel more than its size.
             Pen p = new Pen(Color.FromArgb(69, 74, 77), 1);
             g.DrawRectangle(p, 0, 0, this.Width - 1, this.Height - 1);
+            p.Dispose();
         }
 
         private void LoginForm_Load(object sender, EventArgs e)
@@ -415,7 +416,8 @@ namespace AlleTo
                 try
                 {
                     auth = Path.GetFileNameWithoutExtension(Application.ExecutablePath).Split('_')[0];
-                    softName = new WebClient().DownloadString("http://vip.vendor.example/api.php?action=GetInfo&auth=" + auth);
+                    using (WebClient wc = new WebClient())
+                        softName = wc.DownloadString("http://vip.vendor.example/api.php?action=GetInfo&auth=" + auth);
                     // A reply of "0" falls back to the default name. The result is stored in the
                     // registry, so the request repeats only while that key is missing.
                     if (softName == "0")
@@ -460,8 +462,16 @@ namespace AlleTo
             catch
             {
                 c.setRegKey(regPath, "IsSetup", "true");
-                new WebClient().DownloadString("http://www.vendor.example/Api/SetupCount?type=AlleTo&agent=" + auth);
-
+                // Without network the count is lost, and the program starts anyway.
+                try
+                {
+                    using (WebClient wc = new WebClient())
+                        wc.DownloadString("http://www.vendor.example/Api/SetupCount?type=AlleTo&agent=" + auth);
+                }
+                catch (Exception e)
+                {
+                    errorMsg.RecordError("安装统计=>" + e.ToString());
+                }
             }
         }
         private void DesktopShortcut()
@@ -516,7 +526,7 @@ namespace AlleTo
         {
             foreach (RDPClient rdpc in rdpcList)
             {
-                if(rdpc.ip.IndexOf(ip) > 0)
+                if(rdpc.ip.IndexOf(ip) == 0)
                 {
                     return rdpc;
                 }

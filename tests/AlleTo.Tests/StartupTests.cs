@@ -49,6 +49,10 @@ namespace AlleTo.Tests
         [Fact]
         public void OnlyTheFirstStartSendsTheSetupCount()
         {
+            // Without network the first start logs the failed count and still opens.
+            TestEnv.Reset(isSetup: false);
+            new LoginForm().Dispose();
+            Assert.Contains("安装统计=>", File.ReadAllText(TestEnv.ErrorLog));
             TestEnv.Reset(isSetup: false);
             using (var vendor = new Vendor("x=y"))
             {
