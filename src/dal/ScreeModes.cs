@@ -94,6 +94,7 @@ namespace AlleTo.dal
         {
             var modes = new List<string>();
             var devMode = new DEVMODE();
+            devMode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
 
             var iModeNum = 0;
             // Passing 0 as the device name means the current display. The loop stops at the first

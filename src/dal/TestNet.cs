@@ -30,6 +30,10 @@ namespace AlleTo.dal
             {
                 return false;
             }
+            finally
+            {
+                serverSocket.Close();
+            }
             return true;
         }
     }

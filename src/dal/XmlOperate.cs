@@ -314,6 +314,7 @@ namespace AlleTo.dal
                 if ((nodeList[0].ChildNodes[i] as XmlElement).GetAttribute("Name") == vName)
                 {
                     nodeList[0].RemoveChild(nodeList[0].ChildNodes[i]);
+                    i--;
                 }
             }
             doc.Save(xmlPath);
