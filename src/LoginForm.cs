@@ -472,6 +472,7 @@ namespace AlleTo
                 {
                     errorMsg.RecordError("安装统计=>" + e.ToString());
                 }
+
             }
         }
         private void DesktopShortcut()
