@@ -56,15 +56,13 @@ namespace AlleTo.dal
                 // A card is found by its child label named "lb_ser_ip", which holds the address
                 // text. If no child has that name, the loop ends and an error is recorded.
                 if (contro.Name != "lb_ser_ip") continue;
-                {
-                    var ip = contro.Text;
-                    // Connecting runs off the UI thread because ConnServer blocks on a TCP
-                    // reachability test. Because of this, ConnServer must marshal UI changes
-                    // through Invoke.
-                    var writeConn = new Thread(() => ConnServer(ip));
-                    writeConn.Start();
-                    return;
-                }
+                var ip = contro.Text;
+                // Connecting runs off the UI thread because ConnServer blocks on a TCP
+                // reachability test. Because of this, ConnServer must marshal UI changes
+                // through Invoke.
+                var writeConn = new Thread(() => ConnServer(ip));
+                writeConn.Start();
+                return;
             }
             new ErrorMsg().RecordError("重连服务器=>未找到服务器信息");
         }
@@ -84,7 +82,7 @@ namespace AlleTo.dal
             var ll_edit = (LinkLabel)sender;
             // The "edit" flag keeps the whole third segment of the link name, including any
             // ":port". The delete path cuts at ':' instead.
-            var ip = SpiltLinkLableName(ll_edit.Name,"edit");
+            var ip = SplitLinkLabelName(ll_edit.Name,"edit");
             new ManageForm { Text = ip , ip = ip}.ShowDialog();
             // The old controls are cleared before the cards are rebuilt. Without this,
             // CreatTabPage would add a second panel on top of the first.
@@ -100,7 +98,7 @@ namespace AlleTo.dal
             var ll_del = (LinkLabel)sender;
             var dialogResult = MessageBox.Show(@"您确定要删除这条远程记录吗?", @"提示:", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
             if (dialogResult != DialogResult.OK) return;
-            var isDelete = xmlOp.DelXmlElements(xmlPath, "Servers", SpiltLinkLableName(ll_del.Name));
+            var isDelete = xmlOp.DelXmlElements(xmlPath, "Servers", SplitLinkLabelName(ll_del.Name));
             if (isDelete)
             {
                 RefushForm();
@@ -171,7 +169,7 @@ namespace AlleTo.dal
             var isAdd = pb_coll.Name.Split('_')[1]=="top";
             // The default "del" flag strips the port here, so the favourite is keyed by the bare
             // address.
-            xmlOp.EditXmlElements(xmlPath, "Servers", SpiltLinkLableName(pb_coll.Name), "iscollect",isAdd.ToString().ToLower());
+            xmlOp.EditXmlElements(xmlPath, "Servers", SplitLinkLabelName(pb_coll.Name), "iscollect",isAdd.ToString().ToLower());
             RefushForm();
             CreatTabPage();
         }
@@ -294,27 +292,23 @@ namespace AlleTo.dal
         /// <param name="islock"></param>
         private void LockController(bool islock)
         {
-            // This is the local Action delegate declared in this class, not System.Action.
-            Action act = null;
             var contr = Controls["flp_index"];
+            // If the panel has not been built yet, there is nothing to lock.
+            if (contr == null) return;
+            // This is the local Action delegate declared in this class, not System.Action.
+            Action act = () =>
             {
-                // If the panel has not been built yet, there is nothing to lock.
-                if (contr == null) return;
-                act = () =>
+                if (islock)
                 {
-                    var x = (FlowLayoutPanel)contr;
-                    if (islock)
-                    {
-                        x.Enabled = false;
-                    }
-                    else
-                    {
-                        x.Enabled = true;
-                    }
-                };
-                // Invoke makes this usable from the worker thread in ConnServer.
-                this.Invoke(act);
-            }
+                    contr.Enabled = false;
+                }
+                else
+                {
+                    contr.Enabled = true;
+                }
+            };
+            // Invoke makes this usable from the worker thread in ConnServer.
+            this.Invoke(act);
         }
         #endregion
         /// <summary>
@@ -343,14 +337,14 @@ namespace AlleTo.dal
         /// 切割出对应的LinkLable名称后面的服务器IP
         /// </summary>
         /// <param name="name"></param>
-        /// <param name="falg"></param>
+        /// <param name="flag"></param>
         /// <returns></returns>
-        private  string  SpiltLinkLableName(string name,string falg="del")
+        private  string  SplitLinkLabelName(string name,string flag="del")
         {
             // Names have the form "<kind>_<action>_<ip[:port]>", so segment 2 is the address. A
             // name with fewer than three segments throws.
             var llNames = name.Split('_');
-            if (falg == "del")
+            if (flag == "del")
             {
                 var ips = llNames[2].Split(':');
                 return ips[0];
@@ -389,16 +383,16 @@ namespace AlleTo.dal
         /// 检测当前是否含有收藏的服务器
         /// </summary>
         /// <returns></returns>
-        private bool IsColler()
+        private bool HasCollected()
         {
-            var hase = false;
+            var has = false;
             foreach (var t in allList)
             {
                 // This decides whether the favourites row is added. With no favourites, it is left
                 // out entirely.
-                if (t.iscollect) hase = true;
+                if (t.iscollect) has = true;
             }
-            return hase;
+            return has;
         }
         /// <summary>
         /// 创建标签
@@ -429,7 +423,7 @@ namespace AlleTo.dal
             };
             // The favourites row is added first, so it sits above the others in the top-to-bottom
             // flow.
-            if (IsColler())
+            if (HasCollected())
             {
                 flp.Controls.Add(flp_line_top);
             }
@@ -442,10 +436,10 @@ namespace AlleTo.dal
             };
             flp.Controls.Add(flp_line_bottom);
             Controls.Add(flp);
-            foreach (var list in RDPList())
+            foreach (var rdpc in RDPList())
             {
                 var btn_ser = new Button();
-                var flp2 = list.iscollect ? flp_line_top : flp_line_bottom;
+                var flp2 = rdpc.iscollect ? flp_line_top : flp_line_bottom;
                 flp2.Controls.Add(btn_ser);
                 btn_ser.TextAlign = ContentAlignment.TopCenter;
                 // Every server card has the same name. Cards are told apart only by the
@@ -457,7 +451,7 @@ namespace AlleTo.dal
                 var label_des = new Label
                 {
                     Parent = btn_ser,
-                    Text = list.ps
+                    Text = rdpc.ps
                 };
                 label_des.MouseClick += lb_ser_MouseClick;
                 label_des.MouseMove += lb_ser_MouseMove;
@@ -472,7 +466,7 @@ namespace AlleTo.dal
                 {
                     Name = "lb_ser_ip",
                     Parent = btn_ser,
-                    Text = list.ip
+                    Text = rdpc.ip
                 };
                 label_IP.MouseClick += lb_ser_MouseClick;
                 label_IP.MouseMove += lb_ser_MouseMove;
@@ -486,7 +480,7 @@ namespace AlleTo.dal
                 var label_USER = new Label
                 {
                     Parent = btn_ser,
-                    Text = list.user
+                    Text = rdpc.user
                 };
                 label_USER.MouseClick += lb_ser_MouseClick;
                 label_USER.MouseMove += lb_ser_MouseMove;
@@ -500,7 +494,7 @@ namespace AlleTo.dal
                 var pic_sys = new PictureBox
                 {
                     Parent = btn_ser,
-                    Image = list.sysType == "linux" ? Resources.linux : Resources.windows1
+                    Image = rdpc.sysType == "linux" ? Resources.linux : Resources.windows1
                 };
                 pic_sys.Width = 20;
                 pic_sys.Height = 20;
@@ -509,8 +503,8 @@ namespace AlleTo.dal
                 var pic_coll = new PictureBox
                 {
                     Parent = btn_ser,
-                    Name = list.iscollect ? "pb_bottom_" + list.ip : "pb_top_" + list.ip,
-                    Image = list.iscollect ? Resources.zidi : Resources.zidin
+                    Name = rdpc.iscollect ? "pb_bottom_" + rdpc.ip : "pb_top_" + rdpc.ip,
+                    Image = rdpc.iscollect ? Resources.zidi : Resources.zidin
                 };
                 pic_coll.Click += pb_coll_Click;
                 pic_coll.MouseHover += pb_coll_MouseHover;
@@ -532,7 +526,7 @@ namespace AlleTo.dal
                 {
                     Parent = btn_ser,
                     Text = @"编辑",
-                    Name= "ll_edit_"+list.ip
+                    Name= "ll_edit_"+rdpc.ip
                 };
                 ll_edit.Click += ll_edit_Click;
                 ll_edit.MouseMove += ll_coll_MouseMove;
@@ -558,7 +552,7 @@ namespace AlleTo.dal
                 {
                     Parent = btn_ser,
                     Text = @"删除",
-                    Name = "ll_del_" + list.ip
+                    Name = "ll_del_" + rdpc.ip
 
                 };
                 ll_del.Click += ll_del_Click;
