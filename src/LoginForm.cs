@@ -346,10 +346,10 @@ namespace AlleTo
             Thread t1 = new Thread(()=> { TestNetWin(); });
             t1.Start();
             t1.Join();
-            bool tr = new TestNet().TestServer(rdpc.ip, rdpc.port);
+            bool isConn = new TestNet().TestServer(rdpc.ip, rdpc.port);
             this.Invoke(new Action(()=> { BtWindow.loadingClose(); }));
             t1.Abort();
-            if (!tr)
+            if (!isConn)
             {
                 MessageBox.Show("远程服务器连接失败\r\n1)请检查服务器IP是否正确\r\n2)请检查服务器端口是否正确\r\n3)请联系服务器托管方", "提示:", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;

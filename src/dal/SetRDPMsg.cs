@@ -95,9 +95,9 @@ namespace AlleTo.dal
 
         private bool getRDPCIp(string ipStr)
         {
-            IPAddress ipAdderss;
+            IPAddress ipAddress;
             // Only literal IP addresses are accepted. Host names fail here.
-            if (IPAddress.TryParse(ipStr, out ipAdderss))
+            if (IPAddress.TryParse(ipStr, out ipAddress))
             {
                 rdpc.ip = ipStr;
                 return true;
@@ -118,7 +118,7 @@ namespace AlleTo.dal
                 }
                 return true;
             }
-            catch (Exception e1)
+            catch
             {
                 return false;
             }

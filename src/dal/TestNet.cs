@@ -10,11 +10,11 @@ namespace AlleTo.dal
         ///测试当前服务器
         /// </summary>
         /// <param name="serverIp">服务器IP</param>
-        /// <param name="serverProt">服务器端口</param>
+        /// <param name="serverPort">服务器端口</param>
         /// <returns></returns>
-        public bool TestServer(string serverIp, int serverProt)
+        public bool TestServer(string serverIp, int serverPort)
         {
-            // Any ":port" is removed from the address. The port always comes from the serverProt
+            // Any ":port" is removed from the address. The port always comes from the serverPort
             // argument.
             IPAddress server = IPAddress.Parse(serverIp.Split(':')[0]);
             var serverSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp)
@@ -23,7 +23,7 @@ namespace AlleTo.dal
             };
             try
             {
-                serverSocket.Connect(new IPEndPoint(server, serverProt));
+                serverSocket.Connect(new IPEndPoint(server, serverPort));
                 serverSocket.Disconnect(true);
             }
             catch
