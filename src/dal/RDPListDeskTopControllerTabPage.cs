@@ -180,6 +180,8 @@ namespace AlleTo.dal
         private void pb_coll_MouseHover(object sender, EventArgs e)
         {
             var pb_coll = (PictureBox)sender;
+            // A card that RefushForm cleared can still get a pending hover; it is no longer shown.
+            if (pb_coll.TopLevelControl == null) return;
             var isAdd = pb_coll.Name.Split('_')[1] == "top";
             if (isAdd)
             {

@@ -59,7 +59,10 @@ namespace AlleTo.Tests
             using (var ui = new Ui())
             {
                 var cf = Open(ui);
+                var pb = ui.Run(() => Cards(cf).Controls.Find("pb_top_10.0.0.2", true).Single());
                 Click(ui, cf, "pb_top_10.0.0.2", "pb_coll_Click");
+                // A hover that reaches the cleared card shows no tip and throws nothing.
+                ui.Run(() => TestEnv.Call(Cards(cf), "pb_coll_MouseHover", pb, EventArgs.Empty));
                 Assert.True(new GetRDPMsg().ReadRDPMsg().Single(r => r.ip == "10.0.0.2").iscollect);
                 Assert.Equal(new[] { new[] { "10.0.0.2" }, new[] { "10.0.0.1", "+" } }, Rows(ui, cf));
                 Click(ui, cf, "pb_bottom_10.0.0.2", "pb_coll_Click");
